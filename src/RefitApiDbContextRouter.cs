@@ -56,9 +56,7 @@ namespace BelteLin.DbContext.Router
             {
                 try
                 {
-                    // The service is queried with the configured service_code, not the parameter;
-                    // the parameter only shapes the cache key.
-                    var response = _tenantDbConnServiceApi.GetTenantDbconnCollection(tenant_id, this.service_code).Result;
+                    var response = _tenantDbConnServiceApi.GetTenantDbconnCollection(tenant_id, service_code).Result;
                     if (response.DataContext != null && response.DataContext.Count > 0)
                     {
                         result = Fill(response.DataContext);
