@@ -64,9 +64,7 @@ namespace BelteLin.DbContext.Router
                 }
                 catch (Exception ex)
                 {
-                    // Wrapping keeps only the inner message, so the original exception type and
-                    // stack trace are not carried.
-                    throw new Exception("调用租户数据连接api失败:"+ ex.Message);
+                    throw new Exception("调用租户数据连接api失败:"+ ex.Message, ex);
                 }
 
             }
